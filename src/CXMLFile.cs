@@ -54,6 +54,10 @@ namespace XMLOperate
             XmlElement root = xmlDoc.DocumentElement;
             // The path is evaluated as XPath relative to the root element, so both "Name" and
             // "/Root/Name" forms work.
+            if (root.SelectSingleNode(strNodePath) == null)
+            {
+                return -1;
+            }
             string str = root.SelectSingleNode(strNodePath).InnerText;
             if (str == null)
             {
@@ -75,6 +79,10 @@ namespace XMLOperate
                 return -1;
             }
             XmlElement root = xmlDoc.DocumentElement;
+            if (root.SelectSingleNode(strNodePath) == null)
+            {
+                return -1;
+            }
             string str = root.SelectSingleNode(strNodePath).InnerText;
             if (str == null)
             {
@@ -124,6 +132,10 @@ namespace XMLOperate
                 return -1;
             }
             XmlElement root = xmlDoc.DocumentElement;
+            if (root.SelectSingleNode(strNodePath) == null)
+            {
+                return -1;
+            }
             string str = root.SelectSingleNode(strNodePath).InnerText;
             if (str == null)
             {
