@@ -22,8 +22,8 @@ namespace XMLOperate
         public XmlDocument xmlDoc;
         private string xmlFilePath = "";
         /// <summary>
-        /// Gates every read, write and save. OpenDocument sets it and CloseDocument clears it, so
-        /// nothing touches xmlFilePath before a file has been loaded.
+        /// Gates every read, write and save. OpenDocument sets it, and a failed Load or
+        /// CloseDocument clears it, so nothing touches xmlFilePath unless a file is loaded.
         /// </summary>
         private bool fileLoaded;
 
@@ -41,7 +41,7 @@ namespace XMLOperate
         /// </summary>
         public int ReadNode(string strNodePath, out bool value)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             value = false;
             if(!fileLoaded)
             {
@@ -68,7 +68,7 @@ namespace XMLOperate
         }
         public int ReadNode(string strNodePath, out string value)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             value = "";
             if (!fileLoaded)
             {
@@ -97,7 +97,7 @@ namespace XMLOperate
         /// </summary>
         public int ReadNodes(string strNodePath, ref XmlNodeList value)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return -1;
@@ -121,7 +121,7 @@ namespace XMLOperate
         /// </summary>
         public int ReadNode(string strNodePath, out int value)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             value = 0;
             if (!fileLoaded)
             {
@@ -150,7 +150,7 @@ namespace XMLOperate
         /// </summary>
         public bool ReadNodeDe(string strNodePath, bool defaultValue)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return defaultValue;
@@ -175,7 +175,7 @@ namespace XMLOperate
         }
         public string ReadNodeDe(string strNodePath, string defaultValue)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return defaultValue;
@@ -198,7 +198,7 @@ namespace XMLOperate
         }
         public Color ReadNodeDe(string strNodePath, Color defaultValue)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return defaultValue;
@@ -229,7 +229,7 @@ namespace XMLOperate
         }
         public int ReadNodeDe(string strNodePath, int defaultValue)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return defaultValue;
@@ -256,7 +256,7 @@ namespace XMLOperate
         /// </summary>
         public double ReadNodeDe(string strNodePath, double defaultValue)
         {
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if (!fileLoaded)
             {
                 return defaultValue;
@@ -288,7 +288,7 @@ namespace XMLOperate
             {
                 return -1;
             }
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if ((strNodePath == "") || (strNodePath == null))
             {
                 return -1;
@@ -322,9 +322,17 @@ namespace XMLOperate
                         {
                             cnode.InnerText = value.ToString();
                         }
-                        // The new element is appended to the document itself, not under the
-                        // existing root.
+                        // A document holds one top element, so a path that names another one
+                        // fails; the new element is appended only to a document without one.
+                        if (root != null)
+                        {
+                            return -1;
+                        }
                         xmlDoc.AppendChild(cnode);
+                    }
+                    else if (xnodeStr.Length < 3)
+                    {
+                        cnode.InnerText = value.ToString();
                     }
                 }
                 else
@@ -381,7 +389,7 @@ namespace XMLOperate
             {
                 return -1;
             }
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             // A null string value is rejected here. The other overloads take value types, so they
             // need no such check.
             if ((strNodePath == "") || (strNodePath == null)||(value == null))
@@ -411,7 +419,15 @@ namespace XMLOperate
                         {
                             cnode.InnerText = value;                            
                         }
+                        if (root != null)
+                        {
+                            return -1;
+                        }
                         xmlDoc.AppendChild(cnode);                        
+                    }
+                    else if (xnodeStr.Length < 3)
+                    {
+                        cnode.InnerText = value;
                     }
                 }
                 else
@@ -465,7 +481,7 @@ namespace XMLOperate
             {
                 return -1;
             }
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if ((strNodePath == "") || (strNodePath == null))
             {
                 return -1;
@@ -493,7 +509,15 @@ namespace XMLOperate
                         {
                             cnode.InnerText = strColor;
                         }
+                        if (root != null)
+                        {
+                            return -1;
+                        }
                         xmlDoc.AppendChild(cnode);
+                    }
+                    else if (xnodeStr.Length < 3)
+                    {
+                        cnode.InnerText = strColor;
                     }
                 }
                 else
@@ -544,7 +568,7 @@ namespace XMLOperate
             {
                 return -1;
             }
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if ((strNodePath == "") || (strNodePath == null))
             {
                 return -1;
@@ -572,7 +596,15 @@ namespace XMLOperate
                         {
                             cnode.InnerText = value.ToString();
                         }
+                        if (root != null)
+                        {
+                            return -1;
+                        }
                         xmlDoc.AppendChild(cnode);
+                    }
+                    else if (xnodeStr.Length < 3)
+                    {
+                        cnode.InnerText = value.ToString();
                     }
                 }
                 else
@@ -627,7 +659,7 @@ namespace XMLOperate
             {
                 return -1;
             }
-            strNodePath.Trim();
+            strNodePath = strNodePath?.Trim();
             if ((strNodePath == "") || (strNodePath == null))
             {
                 return -1;
@@ -651,7 +683,7 @@ namespace XMLOperate
         /// </summary>
         public int OpenDocument(string mFilePath, bool isCreate, string rootNode)
         {
-            mFilePath.Trim();
+            mFilePath = mFilePath?.Trim();
             if(xmlDoc == null)
             {
                 return -1;
@@ -660,6 +692,7 @@ namespace XMLOperate
             {
                 return -1;
             }
+            bool created = false;
             if (!File.Exists(mFilePath))
             {
                 if (!isCreate)
@@ -676,6 +709,7 @@ namespace XMLOperate
                 {
                     return -1;
                 }
+                created = true;
             }
             try
             {
@@ -685,13 +719,17 @@ namespace XMLOperate
             }
             catch(Exception)
             {
-                // A file that fails to parse is deleted, and the in-memory state keeps whatever
-                // was loaded before.
-                File.Delete(mFilePath);                
+                // Only a file that this call created is deleted when it fails to parse. A failed
+                // Load has already emptied the document, so nothing stays loaded.
+                if (created)
+                {
+                    File.Delete(mFilePath);
+                }
+                fileLoaded = false;
                 return -1;
             }
-            // The path and flag are set only after a successful Load, so a failed open leaves any
-            // earlier binding as it was.
+            // The path and flag are set only after a successful Load, so a missing file leaves
+            // any earlier binding as it was.
             xmlFilePath = mFilePath;
             fileLoaded = true;
             return 1;
@@ -702,7 +740,7 @@ namespace XMLOperate
         /// </summary>
         public int DeleteDocument(string mFilePath)
         {
-            mFilePath.Trim();
+            mFilePath = mFilePath?.Trim();
             if (xmlDoc == null)
             {
                 return -1;
@@ -723,8 +761,8 @@ namespace XMLOperate
         /// </summary>
         public bool CreateDocument(string mFilePath, string rootNode)
         {
-            mFilePath.Trim();
-            rootNode.Trim();
+            mFilePath = mFilePath?.Trim();
+            rootNode = rootNode?.Trim();
             if((mFilePath == null) || (mFilePath =="")||(rootNode == null)||(rootNode =="")) 
             {
                 return false;

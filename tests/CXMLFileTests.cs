@@ -52,8 +52,9 @@ namespace XMLOperate.Tests
 
             string bad = Path.Combine(dir, "bad.xml");
             File.WriteAllText(bad, "<Config>");
-            Assert.Equal(-1, new CXMLFile().OpenDocument(bad, false, "Config"));
-            Assert.False(File.Exists(bad));
+            Assert.Equal(-1, xml.OpenDocument(bad, false, "Config"));
+            Assert.Equal("<Config>", File.ReadAllText(bad));
+            Assert.False(xml.IsDocumentLoaded());
         }
 
         [Fact]
@@ -67,6 +68,7 @@ namespace XMLOperate.Tests
             Assert.Equal(1, xml.WriteNode("/Config/Window/Title", "Main"));
             Assert.Equal(1, xml.WriteNode("/Config/Window/Back", Color.FromArgb(255, 128, 0)));
             Assert.Equal(-1, xml.WriteNode("Width", 1));
+            Assert.Equal(-1, xml.WriteNode("/Other/Width", 1));
             Assert.Equal(-1, xml.WriteNode("/Config/Window/Title", null));
 
             XmlDocument disk = OnDisk(file);
