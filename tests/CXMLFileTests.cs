@@ -8,7 +8,7 @@ using Xunit;
 namespace XMLOperate.Tests
 {
     /// <summary>
-    /// One test per job, each in its own temporary folder, through CXMLFile as a caller uses it.
+    /// One test per feature, each in its own temporary folder, through CXMLFile as a caller uses it.
     /// </summary>
     public class CXMLFileTests : IDisposable
     {
